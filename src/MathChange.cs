@@ -84,7 +84,7 @@ public static class MathChange
     /// ×1000 before multiplying, then ÷1000, so three decimals survive: 30.3M gives 30300 × 1000000
     /// / 1000, which is 30300000.
     /// </summary>
-    public static BigInteger GetChangeNumber(string strgold)//获取换算数值
+    public static BigInteger GetChangeNumber(this string strgold)//获取换算数值
     {
         if (SubstringCount(strgold, ".")>0)
         {
@@ -104,7 +104,7 @@ public static class MathChange
     /// <param name="str">原始字符串</param>
     /// <param name="substring">要检索的子串</param>
     /// <returns></returns>
-    public static int SubstringCount(string str, string substring)//=>含有几个指定字符
+    public static int SubstringCount(this string str, string substring)//=>含有几个指定字符
     {
         // An empty substring would divide by zero, but Contains("") is true.
         if (str.Contains(substring))
