@@ -3,6 +3,7 @@
 // and prints the screen.
 using System;
 using System.Globalization;
+using System.Linq;
 using FairyGUI;
 using UnityEngine;
 
@@ -194,15 +195,17 @@ public static class Program
             }
             else if (top.visible)
             {
-                Console.WriteLine("[" + top.name + "]");
+                Console.WriteLine("[" + top.GetType().Name + "]");
                 ShowChildren(top.asCom, "");
             }
         }
         if (MyPlayerTuoLuo.Instance && MyPlayerTuoLuo.Instance.player)
         {
-            Console.WriteLine("[arena] top at " + MyPlayerTuoLuo.Instance.player.transform.position
-                + ", soldiers " + GameObject.FindGameObjectsWithTag("Enemy").Length
-                + ", coins " + GameObject.FindGameObjectsWithTag("Gold").Length);
+            PlayerTuoLuo top = MyPlayerTuoLuo.Instance.PlayerTuoLuo;
+            string towers = string.Join(" ", EnemyPos.Instance.random_obj.FindAll(t => t).Select(t => t.transform.position));
+            string soldiers = string.Join(", ", GameObject.FindGameObjectsWithTag("Enemy").GroupBy(g => g.name.Replace("(Clone)", "")).Select(g => g.Key + " " + g.Count()));
+            Console.WriteLine("[arena] top at " + top.transform.position + (top.wudi_hudun && top.wudi_hudun.activeSelf ? " shielded" : "")
+                + "; towers " + towers + "; soldiers " + soldiers + "; coins " + GameObject.FindGameObjectsWithTag("Gold").Length);
         }
     }
 

@@ -61,6 +61,7 @@ public class AdsManager : MonoBehaviour
 
     public void UI_ShowFullscreenVideo()
     {
+        UI_ShowIntersitial();
     }
 
     public void UI_ShowBanner()

@@ -75,8 +75,9 @@ public class MainPanel : BasePanel
         btn_upgrade.onClick.Add(() =>
         {
             int _gold_number = PlayerPrefs.GetInt(DataCounts.Player_Up_gold_number);
-            // The cost is that of the next level, i.e. index count + 1 in cfg_AttackUp.
-            int _chengben = DataManager.cfg_AttackUp[_gold_number + 1].Gold;
+            // The cost is that of the next level shown on the button: the row after the combined
+            // count of gold and ad upgrades in cfg_AttackUp.
+            int _chengben = DataManager.cfg_AttackUp[_gold_number + PlayerPrefs.GetInt(DataCounts.Player_Up_ads_number) + 1].Gold;
             // OnChangeTotalGold(0) is used here as a read of the current total.
             if (DataManager.OnChangeTotalGold(0) >= _chengben)
             {
