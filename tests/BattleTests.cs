@@ -1,0 +1,42 @@
+using Xunit;
+
+/// <summary>
+/// Job 8: the battle, from the press on the arena to victory.
+/// </summary>
+public class BattleTests
+{
+    [Fact]
+    public void LevelOneIsWonByATopThatStandsStill()
+    {
+        PlayerRun run = PlayerRun.Start("wait 1; press 500 500; release; wait 1; show; wait 14; show");
+        Assert.Contains("[analytics] level started 1", run.Output);
+        Assert.Contains("[ads] banner shown", run.After("press 500 500"));
+        string start = run.Shown(0);
+        Assert.Contains("btn_at title=1\n  btn_next title=2\n  btn_qiang title=∞ icon=ui://Res_Common/wq_icon1\n  bar value=0\n  txt_bai text=0%\n  btn_gold title=0\n", start);
+        Assert.Matches("towers \\([^)]*\\); soldiers", start);
+        string end = run.Shown(1);
+        Assert.Contains("txt_bai text=100%\n  btn_gold title=50\n", end);
+        Assert.Contains("[GameOverPanel]", end);
+        Assert.Contains("\n  success\n", end);
+        Assert.Contains("[sound] play gameover", run.Output);
+        Assert.Contains("[analytics] level finished 1", run.Output);
+    }
+
+    [Fact]
+    public void DraggingOnTheArenaSteersTheTop()
+    {
+        PlayerRun run = PlayerRun.Start("wait 1; press 500 500; release; wait 1; press 500 500; move 600 500; wait 1; release; show");
+        Assert.Contains("[arena] top at (5.00, 0.00, 0.00)", run.Shown());
+    }
+
+    [Fact]
+    public void AHigherWeaponSpendsItsRoundsThenTheBestLeftTakesOver()
+    {
+        PlayerRun run = PlayerRun.Start("wait 1; press 500 500; release; wait 1; show; wait 3; show", "{\"Data_Bullet_id_Number2\":2}");
+        Assert.Contains("btn_qiang title=2 icon=ui://Res_Common/wq_icon2\n", run.Shown(0));
+        Assert.Contains("[sound] play shou_sandan", run.After("wait 3"));
+        Assert.Contains("武器名字==</color>1", run.After("wait 3"));
+        Assert.Contains("btn_qiang title=∞ icon=ui://Res_Common/wq_icon1\n", run.Shown(1));
+        Assert.Equal(0, run.Pref("Data_Bullet_id_Number2").GetInt32());
+    }
+}
