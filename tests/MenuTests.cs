@@ -8,7 +8,7 @@ public class MenuTests
     [Fact]
     public void UpgradeChargesItsPriceOrTellsThatGoldIsShort()
     {
-        PlayerRun run = PlayerRun.Start("wait 1; click btn_upgrade; show; key G; click btn_upgrade; show");
+        PlayerRun run = PlayerRun.Start("wait 1; click btn_upgrade; show; key G; click btn_upgrade; show; wait 1.5; show");
         Assert.Contains("title text=金币不足", run.Shown(0));
         Assert.Contains("txt_attack text=攻击力：    20\n", run.Shown(0));
         string after = run.Shown(1);
@@ -16,6 +16,7 @@ public class MenuTests
         Assert.Contains("btn_gold title=850\n", after);
         Assert.Contains("txt_attack text=攻击力：    60\n", after);
         Assert.Contains("btn_upgrade title=70\n", after);
+        Assert.DoesNotContain("[TipBoxUI]", run.Shown(2));
         Assert.Equal(2, run.Pref("Player_Up_gold_number").GetInt32());
     }
 
