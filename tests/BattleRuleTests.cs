@@ -112,4 +112,24 @@ public class BattleRuleTests
         Engine.Frame();
         Assert.Same(six, weapon.Target);
     }
+    // The leaper warns for a second, then leaps 8 forward and 1 up.
+    [Fact]
+    public void LeaperWarnsThenLeaps()
+    {
+        World(21);
+        MyPlayerTuoLuo.Instance.player.transform.position = Vector3.zero;
+        GameObject soldier = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Enemy/tiaotiaobing"));
+        soldier.transform.position = new Vector3(5, 0, 0);
+        SingleEnemy enemy = soldier.AddComponent<SingleEnemy>();
+        enemy._EnemyBase = DataManager.cfg_EnemyBase[5];
+        enemy.blood = 100;
+        InProcess.Frames(2);
+        Assert.True(enemy.isTiaoTiao);
+        Vector3 launch = soldier.transform.position;
+        InProcess.Frames(110);
+        Assert.False(enemy.isTiaoTiao);
+        // Landed 8 past the launch point and 1 up, then walking back toward the top.
+        Assert.Equal(1, soldier.transform.position.y, 3);
+        Assert.InRange(soldier.transform.position.x, launch.x - 8, launch.x - 7);
+    }
 }

@@ -60,6 +60,7 @@ public class GameOverTests
         Assert.Contains("txt_defen text=80\n  txt_jiacheng text=50%\n  txt_xijin text=50%\n  txt_total text=160\n", over);
         Assert.Contains("q_icon url=ui://Res_Common/wq_icon2\n  txt_qiang text=已解锁散弹枪\\n奖励200发子弹\n", over);
         Assert.Contains("[sound] play unlock", run.Output);
+        Assert.Contains("[sound] play gold-get", run.Output);
         Assert.Contains("btn_gold title=480\n", run.Shown(1));
         Assert.Contains("txt_level text=3\n", run.Shown(1));
         Assert.Equal(200, run.Pref("Data_Bullet_id_Number2").GetInt32());
