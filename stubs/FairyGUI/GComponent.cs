@@ -13,11 +13,6 @@ namespace FairyGUI
     {
         public string name;
         public int selectedIndex;
-
-        /// <summary>
-        /// From the view's pages="id,name,id,name,...".
-        /// </summary>
-        public int pageCount;
     }
 
     public class Transition
@@ -97,7 +92,7 @@ namespace FairyGUI
             base.ConstructFromXML(xml);
             foreach (XML c in xml.Elements("controller"))
             {
-                Controllers.Add(new Controller { name = c.GetAttribute("name"), pageCount = c.GetAttribute("pages").Split(',').Length / 2 });
+                Controllers.Add(new Controller { name = c.GetAttribute("name") });
             }
             foreach (XML t in xml.Elements("transition"))
             {

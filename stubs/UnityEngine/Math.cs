@@ -55,17 +55,17 @@ namespace UnityEngine
             return (a - b).magnitude;
         }
 
-        public static Vector3 Scale(Vector3 a, Vector3 b)
+        internal static Vector3 Scale(Vector3 a, Vector3 b)
         {
             return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
         }
 
-        public static Vector3 Cross(Vector3 a, Vector3 b)
+        internal static Vector3 Cross(Vector3 a, Vector3 b)
         {
             return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
         }
 
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
+        internal static Vector3 Lerp(Vector3 a, Vector3 b, float t)
         {
             return a + (b - a) * t;
         }
@@ -220,7 +220,7 @@ namespace UnityEngine
             return new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
         }
 
-        public static Quaternion Inverse(Quaternion q)
+        internal static Quaternion Inverse(Quaternion q)
         {
             return new Quaternion(-q.x, -q.y, -q.z, q.w);
         }
@@ -244,14 +244,14 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public const float PI = (float)Math.PI;
+        internal const float PI = (float)Math.PI;
         public const float Deg2Rad = PI / 180;
-        public const float Rad2Deg = 180 / PI;
+        internal const float Rad2Deg = 180 / PI;
 
         public static float Abs(float f) => Math.Abs(f);
         public static float Sin(float f) => (float)Math.Sin(f);
         public static float Cos(float f) => (float)Math.Cos(f);
-        public static float Clamp01(float f) => Math.Clamp(f, 0, 1);
+        internal static float Clamp01(float f) => Math.Clamp(f, 0, 1);
     }
 
     public struct Color

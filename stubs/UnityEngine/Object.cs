@@ -145,14 +145,9 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component
         {
-            return (T)AddComponent(typeof(T));
-        }
-
-        public Component AddComponent(Type type)
-        {
-            Component c = Add(type);
+            Component c = Add(typeof(T));
             Engine.Wake(this);
-            return c;
+            return (T)c;
         }
 
         internal Component Add(Type type)
