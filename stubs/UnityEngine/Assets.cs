@@ -53,7 +53,7 @@ namespace UnityEngine
     {
         static readonly string root = Path.Combine(AppContext.BaseDirectory, "Resources");
         static ILookup<string, string> files;
-        static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+        static readonly Dictionary<(string, Type), Object> assets = new Dictionary<(string, Type), Object>();
 
         public static T Load<T>(string path) where T : Object
         {
@@ -62,29 +62,34 @@ namespace UnityEngine
 
         /// <summary>
         /// A TextAsset from .json, .txt or .xml, a prefab GameObject from .json, an AudioClip from
-        /// .wav; null when missing.
+        /// .wav; null when missing. Each asset is read once and the same one is given again.
         /// </summary>
         public static Object Load(string path, Type systemTypeInstance)
+        {
+            if (!assets.TryGetValue((Key(path), systemTypeInstance), out Object asset))
+            {
+                asset = Read(path, systemTypeInstance);
+                assets[(Key(path), systemTypeInstance)] = asset;
+            }
+            return asset;
+        }
+
+        static Object Read(string path, Type type)
         {
             files ??= Directory.EnumerateFiles(root, "*", SearchOption.AllDirectories).ToLookup(f => Key(Path.ChangeExtension(Path.GetRelativePath(root, f), null)));
             foreach (string file in files[Key(path)])
             {
                 string ext = Path.GetExtension(file).ToLowerInvariant();
-                if (ext == ".wav" && systemTypeInstance == typeof(AudioClip))
+                if (ext == ".wav" && type == typeof(AudioClip))
                 {
                     return AudioClip.FromWav(file);
                 }
-                if (ext == ".json" && systemTypeInstance == typeof(GameObject))
+                if (ext == ".json" && type == typeof(GameObject))
                 {
-                    if (!prefabs.TryGetValue(Key(path), out GameObject asset))
-                    {
-                        JsonElement spec = JsonDocument.Parse(File.ReadAllText(file)).RootElement;
-                        asset = new GameObject(spec.GetProperty("name").GetString(), false) { prefab = spec };
-                        prefabs[Key(path)] = asset;
-                    }
-                    return asset;
+                    JsonElement spec = JsonDocument.Parse(File.ReadAllText(file)).RootElement;
+                    return new GameObject(spec.GetProperty("name").GetString(), false) { prefab = spec };
                 }
-                if ((ext == ".json" || ext == ".txt" || ext == ".xml") && systemTypeInstance == typeof(TextAsset))
+                if ((ext == ".json" || ext == ".txt" || ext == ".xml") && type == typeof(TextAsset))
                 {
                     return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileNameWithoutExtension(file) };
                 }
