@@ -49,6 +49,21 @@ public static class Program
     static void BuildArenaScene()
     {
         new GameObject("StartGame").AddComponent<StartGame>();
+        BuildEnemyPos();
+        new GameObject("MyPlayerTuoLuo").AddComponent<MyPlayerTuoLuo>();
+        new GameObject("InputManager").AddComponent<InputManager>();
+        GameObject camera = new GameObject("Main Camera");
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+        camera.AddComponent<CameraState>();
+        new GameObject("Ground").AddComponent<CreateYuan>();
+    }
+
+    /// <summary>
+    /// EnemyPos with its 20 tower slots on a ring around the arena.
+    /// </summary>
+    public static void BuildEnemyPos()
+    {
         GameObject slots = new GameObject("EnemyPos");
         for (int i = 0; i < 20; i++)
         {
@@ -58,13 +73,6 @@ public static class Program
             slot.transform.SetParent(slots.transform);
         }
         slots.AddComponent<EnemyPos>();
-        new GameObject("MyPlayerTuoLuo").AddComponent<MyPlayerTuoLuo>();
-        new GameObject("InputManager").AddComponent<InputManager>();
-        GameObject camera = new GameObject("Main Camera");
-        camera.tag = "MainCamera";
-        camera.AddComponent<Camera>();
-        camera.AddComponent<CameraState>();
-        new GameObject("Ground").AddComponent<CreateYuan>();
     }
 
     /// <summary>

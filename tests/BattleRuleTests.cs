@@ -25,15 +25,7 @@ public class BattleRuleTests
         MyPlayerTuoLuo.Instance.player = new GameObject("PlayerTuoLuo");
         MyPlayerTuoLuo.Instance.player.transform.position = new Vector3(1000, 0, 0);
         AdsManager.Instance = InProcess.Asleep<AdsManager>();
-        GameObject slots = new GameObject("EnemyPos");
-        for (int i = 0; i < 20; i++)
-        {
-            float angle = i * 18 * Mathf.Deg2Rad;
-            GameObject slot = new GameObject("pos" + i);
-            slot.transform.position = new Vector3(12 * Mathf.Cos(angle), 1.3f, 12 * Mathf.Sin(angle));
-            slot.transform.SetParent(slots.transform);
-        }
-        slots.AddComponent<EnemyPos>();
+        Program.BuildEnemyPos();
         Engine.Frame();
         return EnemyPos.Instance;
     }
