@@ -104,7 +104,7 @@ public class BattleRuleTests
         Engine.Frame();
         Assert.Same(six, weapon.Target);
     }
-    // The leaper warns for a second, then leaps 8 forward and 1 up.
+    // The leaper warns for a second, then leaps 8 forward and 1 up, and gravity brings it down.
     [Fact]
     public void LeaperWarnsThenLeaps()
     {
@@ -120,8 +120,8 @@ public class BattleRuleTests
         Vector3 launch = soldier.transform.position;
         InProcess.Frames(110);
         Assert.False(enemy.isTiaoTiao);
-        // Landed 8 past the launch point and 1 up, then walking back toward the top.
-        Assert.Equal(1, soldier.transform.position.y, 3);
+        // Landed 8 past the launch point, back on the ground, then walking back toward the top.
+        Assert.Equal(0, soldier.transform.position.y, 3);
         Assert.InRange(soldier.transform.position.x, launch.x - 8, launch.x - 7);
     }
 }

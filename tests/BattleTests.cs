@@ -23,6 +23,21 @@ public class BattleTests
     }
 
     [Fact]
+    public void SplittingSoldiersAndLeapersComeDownWithinReachAndTheBattleIsWon()
+    {
+        string commands = "wait 1; click com_skill/btn_attack; press 500 500; release";
+        for (int i = 0; i < 10; i++)
+        {
+            commands += "; wait 2; click btn_fuhuo; show";
+        }
+        PlayerRun run = PlayerRun.Start(commands, "{\"Data_Game_Level\":22}");
+        Assert.Contains("fenliebing", run.Output);
+        Assert.Contains("tiaotiaobing", run.Output);
+        Assert.Contains("[analytics] level finished 22", run.Output);
+        Assert.Contains("\n  success\n", run.Shown(9));
+    }
+
+    [Fact]
     public void DraggingOnTheArenaSteersTheTop()
     {
         PlayerRun run = PlayerRun.Start("wait 1; press 500 500; release; wait 1; press 500 500; move 600 500; wait 1; release; show");

@@ -1,6 +1,6 @@
-// Stand-in for UnityEngine's physics: no forces or gravity. Colliders count as spheres scaled by
-// their transform; each step, overlapping pairs with a Rigidbody on one side send trigger or
-// collision messages.
+// Stand-in for UnityEngine's physics: no forces but gravity, which brings a body down to the arena
+// floor at height 0. Colliders count as spheres scaled by their transform; each step, overlapping
+// pairs with a Rigidbody on one side send trigger or collision messages.
 using System;
 using System.Collections.Generic;
 
@@ -16,6 +16,7 @@ namespace UnityEngine
     {
         public RigidbodyConstraints constraints;
         public bool useGravity = true;
+        internal float fallSpeed;
 
         public void MovePosition(Vector3 position)
         {
@@ -99,6 +100,17 @@ namespace UnityEngine
                 }
                 foreach (Component c in g.components)
                 {
+                    if (c is Rigidbody body && body.useGravity && body.transform.position.y > 0)
+                    {
+                        body.fallSpeed += 9.81f * Time.deltaTime;
+                        Vector3 p = body.transform.position;
+                        p.y = Math.Max(0, p.y - body.fallSpeed * Time.deltaTime);
+                        body.transform.position = p;
+                    }
+                    else if (c is Rigidbody resting)
+                    {
+                        resting.fallSpeed = 0;
+                    }
                     if (c is Collider col && col.enabled)
                     {
                         Vector3 s = col.transform.lossyScale;
