@@ -199,6 +199,7 @@ public class MainPanel : BasePanel
         isEnterGame = false;
         OnRefreshData();
         OnSkillState();
+        OnChengAudioVitate();
     }
     public void OnRefreshData()
     {

@@ -55,16 +55,20 @@ public class MenuTests
     }
 
     [Fact]
-    public void SoundTogglesAndKeysRaiseTheLevelAndAddGold()
+    public void SoundTogglesAndHoldsAfterABattleAndKeysRaiseTheLevelAndAddGold()
     {
-        PlayerRun run = PlayerRun.Start("wait 1; click btn_audio; show; click btn_audio; key L; key G; show");
+        PlayerRun run = PlayerRun.Start("wait 1; click btn_audio; press 500 500; release; key O; wait 1; click btn_get; wait 1; show; "
+            + "click btn_audio; key L; key G; show");
         Assert.Contains("btn_audio= True\n[sound] pause bgm", run.Output);
+        // Back on the menu, the saved setting pauses the music the menu plays.
+        string claim = run.After("click btn_get").Split("\n> wait")[0];
+        Assert.True(claim.LastIndexOf("[sound] pause bgm") > claim.LastIndexOf("[sound] play bgm"));
         Assert.Contains("btn_audio selected\n", run.Shown(0));
         Assert.Contains("btn_audio= False\n[sound] play bgm", run.Output);
-        Assert.Contains("txt_level text=2\n", run.Shown(1));
+        Assert.Contains("txt_level text=3\n", run.Shown(1));
         Assert.Contains("btn_gold title=900\n", run.Shown(1));
         Assert.Equal(1, run.Pref("Data_audio_state").GetInt32());
-        Assert.Equal(2, run.Pref("Data_Game_Level").GetInt32());
+        Assert.Equal(3, run.Pref("Data_Game_Level").GetInt32());
         Assert.Equal("900", run.Pref("Data_Total_Gold").GetString());
     }
 }
