@@ -9,6 +9,8 @@ using UnityEngine;
 
 public static class Program
 {
+    static GameObject ground;
+
     public static void Main()
     {
         Console.OutputEncoding = System.Text.Encoding.UTF8;
@@ -56,7 +58,8 @@ public static class Program
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>();
         camera.AddComponent<CameraState>();
-        new GameObject("Ground").AddComponent<CreateYuan>();
+        ground = new GameObject("Ground");
+        ground.AddComponent<CreateYuan>();
     }
 
     /// <summary>
@@ -182,7 +185,8 @@ public static class Program
 
     /// <summary>
     /// Prints each shown panel with every visible object and its text, title, icon, value or
-    /// page, each tip, and where the top stands in the arena.
+    /// page, each tip, and the arena: the top, towers, soldiers, coins, the magnet's turn, the
+    /// ring's cubes and the leapers' warning markers.
     /// </summary>
     static void Show()
     {
@@ -212,8 +216,13 @@ public static class Program
             PlayerTuoLuo top = MyPlayerTuoLuo.Instance.PlayerTuoLuo;
             string towers = string.Join(" ", EnemyPos.Instance.random_obj.FindAll(t => t).Select(t => t.transform.position));
             string soldiers = string.Join(", ", GameObject.FindGameObjectsWithTag("Enemy").GroupBy(g => g.name.Replace("(Clone)", "")).Select(g => g.Key + " " + g.Count()));
+            var warnings = GameObject.FindGameObjectsWithTag("Untagged").Where(g => g.GetComponent<AniScale>())
+                .Select(g => g.GetComponent<MeshRenderer>().material.color.a.ToString("F2", CultureInfo.InvariantCulture)).ToList();
             Console.WriteLine("[arena] top at " + top.transform.position + (top.wudi_hudun && top.wudi_hudun.activeSelf ? " shielded" : "")
-                + "; towers " + towers + "; soldiers " + soldiers + "; coins " + GameObject.FindGameObjectsWithTag("Gold").Length);
+                + "; towers " + towers + "; soldiers " + soldiers + "; coins " + GameObject.FindGameObjectsWithTag("Gold").Length
+                + (top.citi && top.citi.activeSelf ? "; magnet turned " + top.citi.transform.localEulerAngles.y.ToString("F1", CultureInfo.InvariantCulture) + "°" : "")
+                + (ground && ground.transform.childCount > 0 ? "; ring cubes " + ground.transform.childCount : "")
+                + (warnings.Count > 0 ? "; warnings alpha " + string.Join(", ", warnings) : ""));
         }
     }
 

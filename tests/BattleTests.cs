@@ -32,7 +32,7 @@ public class BattleTests
         }
         PlayerRun run = PlayerRun.Start(commands, "{\"Data_Game_Level\":22}");
         Assert.Contains("fenliebing", run.Output);
-        Assert.Contains("tiaotiaobing", run.Output);
+        Assert.Matches("tiaotiaobing [^\n]*warnings alpha 0\\.\\d\\d", run.Output);
         Assert.Contains("[analytics] level finished 22", run.Output);
         Assert.Contains("\n  success\n", run.Shown(9));
     }

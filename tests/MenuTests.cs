@@ -43,6 +43,7 @@ public class MenuTests
         Assert.Contains("c_skill page 0\n", run.Shown(0));
         Assert.DoesNotContain("[ads] rewarded video", run.After("click com_skill/btn_xijin").Split("> show")[0]);
         Assert.Contains("c_skill page 3\n  com_skill/gold\n", run.Shown(1));
+        Assert.Contains("; magnet turned ", run.Shown(1));
         Assert.Contains("c_skill page 1\n", run.Shown(2));
         Assert.Contains("com_skill/btn_speed/ads\n", run.Shown(2));
         Assert.Contains("[ads] rewarded video", run.After("click com_skill/btn_speed"));
@@ -55,10 +56,10 @@ public class MenuTests
     }
 
     [Fact]
-    public void SoundTogglesAndHoldsAfterABattleAndKeysRaiseTheLevelAndAddGold()
+    public void SoundTogglesAndHoldsAfterABattleAndKeysRaiseTheLevelAddGoldAndBuildARing()
     {
         PlayerRun run = PlayerRun.Start("wait 1; click btn_audio; press 500 500; release; key O; wait 1; click btn_get; wait 1; show; "
-            + "click btn_audio; key L; key G; show");
+            + "click btn_audio; key L; key G; key Y; show");
         Assert.Contains("btn_audio= True\n[sound] pause bgm", run.Output);
         // Back on the menu, the saved setting pauses the music the menu plays.
         string claim = run.After("click btn_get").Split("\n> wait")[0];
@@ -67,6 +68,7 @@ public class MenuTests
         Assert.Contains("btn_audio= False\n[sound] play bgm", run.Output);
         Assert.Contains("txt_level text=3\n", run.Shown(1));
         Assert.Contains("btn_gold title=900\n", run.Shown(1));
+        Assert.Contains("; ring cubes 120", run.Shown(1));
         Assert.Equal(1, run.Pref("Data_audio_state").GetInt32());
         Assert.Equal(3, run.Pref("Data_Game_Level").GetInt32());
         Assert.Equal("900", run.Pref("Data_Total_Gold").GetString());
