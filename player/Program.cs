@@ -218,7 +218,7 @@ public static class Program
             string soldiers = string.Join(", ", GameObject.FindGameObjectsWithTag("Enemy").GroupBy(g => g.name.Replace("(Clone)", "")).Select(g => g.Key + " " + g.Count()));
             var warnings = GameObject.FindGameObjectsWithTag("Untagged").Where(g => g.GetComponent<AniScale>())
                 .Select(g => g.GetComponent<MeshRenderer>().material.color.a.ToString("F2", CultureInfo.InvariantCulture)).ToList();
-            Console.WriteLine("[arena] top at " + top.transform.position + (top.wudi_hudun && top.wudi_hudun.activeSelf ? " shielded" : "")
+            Console.WriteLine("[arena] top at " + top.transform.position + " facing " + top.transform.forward + (top.wudi_hudun && top.wudi_hudun.activeSelf ? " shielded" : "")
                 + "; towers " + towers + "; soldiers " + soldiers + "; coins " + GameObject.FindGameObjectsWithTag("Gold").Length
                 + (top.citi && top.citi.activeSelf ? "; magnet turned " + top.citi.transform.localEulerAngles.y.ToString("F1", CultureInfo.InvariantCulture) + "°" : "")
                 + (ground && ground.transform.childCount > 0 ? "; ring cubes " + ground.transform.childCount : "")

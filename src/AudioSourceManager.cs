@@ -96,6 +96,11 @@ public class AudioSourceManager
         {
             if (!isTureClip)
             {
+                // A looping clip that a one-shot takes the place of goes with its source.
+                if (audioSourceClip != null && audioSourceClip.loop)
+                {
+                    GameObject.Destroy(audioSourceClip.gameObject);
+                }
                 audioSourceClip = new GameObject().AddComponent<AudioSource>();
                 audioSourceClip.volume = volume;
                 audioSourceClip.clip = Resources.Load<AudioClip>(clipPath);
@@ -112,8 +117,8 @@ public class AudioSourceManager
                         isTureClip = false;
                     });
                 }
-                // For a looping clip, this stays true and blocks new effects until ChangeBGM or a
-                // one-shot clears it.
+                // For a looping clip, this stays true and blocks new effects until ChangeBGM,
+                // OnDeleteClip or a one-shot clears it.
                 isTureClip = true;
             }
 
@@ -126,8 +131,8 @@ public class AudioSourceManager
     {
         if (audioSourceClip != null)
         {
-            // isTureClip is not cleared here.
             GameObject.Destroy(audioSourceClip.gameObject);
+            isTureClip = false;
         }
     }
 }

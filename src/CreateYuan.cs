@@ -26,8 +26,8 @@ public class CreateYuan : MonoBehaviour
         for (int i = 0; i < 120; i++)
         {
             float a = centerPos.x + radius * Mathf.Cos(angle * 3.14f / 180);
-            float b = centerPos.y + radius * Mathf.Sin(angle * 3.14f / 180);
-            GameObject.CreatePrimitive(PrimitiveType.Cube).transform.position = new Vector3(a, centerPos.z, b);
+            float b = centerPos.z + radius * Mathf.Sin(angle * 3.14f / 180);
+            GameObject.CreatePrimitive(PrimitiveType.Cube).transform.position = new Vector3(a, centerPos.y, b);
             // angle and radius are fields and are not reset, so a second call continues the spiral
             // outward.
             angle += 18;
@@ -42,9 +42,9 @@ public class CreateYuan : MonoBehaviour
         while (angle < 360)
         {
             float a = centerPos.x + radius * Mathf.Cos(angle * 3.14f / 180);
-            float b = centerPos.y + radius * Mathf.Sin(angle * 3.14f / 180);
+            float b = centerPos.z + radius * Mathf.Sin(angle * 3.14f / 180);
             GameObject cube = GameObject.CreatePrimitive(PrimitiveType.Cube);
-            cube.transform.position = new Vector3(a, centerPos.z, b);
+            cube.transform.position = new Vector3(a, centerPos.y, b);
             cube.transform.localScale = new Vector3(1.3f, 3f, 1f);
             cube.transform.LookAt(transform);
             cube.transform.SetParent(transform);

@@ -92,20 +92,18 @@ public class EnemyPos : MonoBehaviour
         
 
         // Above level 3 any child slot may be picked; otherwise only slots from level_smallPos are
-        // used.
+        // used. Each tower takes a slot that no other tower holds, so Tower_Number must not exceed
+        // the slots to pick from.
         if (GameManager.Instance.game_level > 3)
         {
             
             for (int i = 0; i < levelBase.Tower_Number; i++)
-                for (int j = 0; j < pos.Count; j++)
+                while (pos[i] == -1)
                 {
                     int ws = UnityEngine.Random.Range(0, List_pos.Count);
-                    for (int sx = 0; sx < pos.Count; sx++)
+                    if (!pos.Contains(ws))
                     {
-                            if (ws != pos[sx])
-                            {
-                                pos[i] = ws;
-                            }
+                        pos[i] = ws;
                     }
 
                 }
@@ -115,15 +113,12 @@ public class EnemyPos : MonoBehaviour
         
         {
             for (int i = 0; i < levelBase.Tower_Number; i++)
-                for (int j = 0; j < pos.Count; j++)
+                while (pos[i] == -1)
                 {
                     int ws = level_smallPos[UnityEngine.Random.Range(0,level_smallPos.Count)];
-                    for (int sx = 0; sx < pos.Count; sx++)
+                    if (!pos.Contains(ws))
                     {
-                        if (ws != pos[sx])
-                        {
-                            pos[i] = ws;
-                        }
+                        pos[i] = ws;
                     }
 
                 }

@@ -60,9 +60,9 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            // Destroy takes effect at the end of the frame, so a duplicate still runs the rest of
-            // Awake.
+            // Destroy takes effect at the end of the frame, so a duplicate leaves Awake here.
             Destroy(gameObject);
+            return;
         }
          
         // Packages must be added before the URL lookup for the button sound below.

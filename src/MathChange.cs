@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Numerics;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -123,9 +124,9 @@ public static class MathChange
     {
         str = Regex.Replace(str, @"[^\d.\d]", "");//只保留指定的数字和小数点
         Regex.IsMatch(str, @"^[+-]?\d*[.]?\d*$");//是否为数字
-        // Goes through float, so large or long values lose precision, and a float string that
-        // isn't a whole number makes int.Parse throw.
-        return (int.Parse(((float.Parse(str) * 1000)).ToString()));//单位*1000确定使用范围，最低单位是百
+        // Read as a decimal with '.' as the separator whatever the locale, so three decimals are
+        // kept exactly.
+        return (int)(decimal.Parse(str, CultureInfo.InvariantCulture) * 1000);//单位*1000确定使用范围，最低单位是百
     }
     private static int GetNotDecimal(string str)//不含小数，获取数字
     {

@@ -155,7 +155,7 @@ public class PlayerTuoLuo : MonoBehaviour
                 // is held.
                 Camera.main.transform.DOMove(transform.position + CameraState.Instance.offest, 1f);
                 transform.rotation = Quaternion.Slerp(transform.rotation,
-                    Quaternion.LookRotation(InputManager.GetInstance().Direction - transform.position),
+                    Quaternion.LookRotation(InputManager.GetInstance().Direction),
                     5 * Time.deltaTime);
                 // Moves at a fixed 5 units per second along the input direction, whatever its
                 // length.

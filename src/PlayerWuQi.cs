@@ -168,9 +168,8 @@ public class PlayerWuQi : MonoBehaviour
                     }
                 }
               
-                // Direction is used as a world point. The body turns toward it at half the
-                // target-tracking rate.
-                transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(InputManager.GetInstance().Direction - this.transform.position), 5 * Time.deltaTime);
+                // The body turns toward the drag direction at half the target-tracking rate.
+                transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(InputManager.GetInstance().Direction), 5 * Time.deltaTime);
                 // Snaps the guns back to the rest angles captured in OnSetGameObject.
                 R_qiang.transform.localEulerAngles = R_startR;
                 L_qiang.transform.localEulerAngles = L_startR;

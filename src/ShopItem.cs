@@ -40,6 +40,7 @@ public class ShopItem : GButton
             GetChild("title").visible = false;
             GetChild("icon").position = new Vector3(11, 0, 0);
             GetChild("icon").asLoader.color = Color.white;
+            GetChild("icon").asLoader.alpha = 1;
         }
         else
         {

@@ -27,12 +27,13 @@ public class SingleEnemy : MonoBehaviour
         // Starting at the 2-second cooldown lets the first leap happen as soon as the player is
         // within 8.
         jump_time = 2;
+        // Records the value before scaling, which later sets the split children's blood; their own
+        // Start scales it.
+        total_blood = blood;
         // blood must be set before Start runs. The multiplier is truncated to hundredths, and the
         // product comes before the integer division. Example: blood 1000 and Blood 1.257 give 125,
         // so the result is 1250.
         blood = blood * (int)(_EnemyBase.Blood * 100) / 100;
-        // Records the scaled value, which later sets the split children's blood.
-        total_blood = blood;
         speed = 3;
         enemyid                = _EnemyBase.ID;
         _rigidbody             = this.gameObject.AddComponent<Rigidbody>();
@@ -74,6 +75,11 @@ public class SingleEnemy : MonoBehaviour
                         _warn.transform.LookAt(dir);
                         DOVirtual.DelayedCall(1f, () =>
                         {
+                            // A soldier killed during the warning does not leap.
+                            if (!this)
+                            {
+                                return;
+                            }
                             transform.DOMove(_endPos, 1f).OnComplete(() =>
                             {
                                 if (_warn)
@@ -254,8 +260,8 @@ public class SingleEnemy : MonoBehaviour
                 _eneny.transform.position      = pos;
                 _eneny.transform.localScale = new Vector3(0.5f,0.5f,0.5f);
                 _eneny.AddComponent<SingleEnemy>()._EnemyBase = _EnemyBase;
-                // Half of the parent's scaled blood. The child's own Start then scales it by Blood
-                // again.
+                // Half of the parent's blood before scaling. The child's own Start scales it by
+                // Blood.
                 _eneny.GetComponent<SingleEnemy>().blood        = total_blood/2;
                 EnemyPos.Instance.enemy_list.Add(_eneny);
                 _eneny.transform.DOMove(pos + new Vector3(offX, 1f, offZ), 0.1f).OnComplete(() =>

@@ -37,7 +37,8 @@ public class BattleRuleTests
         return go;
     }
 
-    // Up to level 3 towers stand only on level_smallPos; total soldiers count type 4 four times.
+    // Up to level 3 towers stand only on level_smallPos, never two on one slot; total soldiers
+    // count type 4 four times.
     [Theory]
     [InlineData(3, 12, true)]
     [InlineData(16, 42, false)]
@@ -50,6 +51,7 @@ public class BattleRuleTests
             enemyPos.OnCreteEnemyBoss();
             Assert.Equal(total, enemyPos.enemy_total_number);
             Assert.Equal(DataManager.cfg_LevelBase[level].Tower_Number, enemyPos.random_obj.Count);
+            Assert.Equal(enemyPos.pos.Count, enemyPos.pos.Distinct().Count());
             foreach (GameObject tower in enemyPos.random_obj)
             {
                 int slot = enemyPos.List_pos.FindIndex(s => s.transform.position + new Vector3(0, -1.3f, 0) == tower.transform.position);
@@ -104,6 +106,37 @@ public class BattleRuleTests
         Engine.Frame();
         Assert.Same(six, weapon.Target);
     }
+    [Fact]
+    public void WithNoSoldierInReachTheWeaponTurnsTheWayOfTheDrag()
+    {
+        World(1);
+        InputManager input = new GameObject("InputManager").AddComponent<InputManager>();
+        PlayerWuQi weapon = Object.Instantiate(Resources.Load<GameObject>("Prefabs/WuQi/shouqiang")).AddComponent<PlayerWuQi>();
+        weapon.wuqiId = 1;
+        weapon.transform.position = new Vector3(1000, 0, 0);
+        Engine.Frame();
+        input.Direction = new Vector3(0, 0, 10);
+        InProcess.Frames(100);
+        Assert.True(Vector3.Distance(Vector3.forward, weapon.transform.forward) < 0.01f);
+    }
+
+    // A coin's one-shot takes the flame's place, and the flame's looping source goes with it.
+    [Fact]
+    public void AOneShotOverTheFlameLeavesNoLoopPlaying()
+    {
+        GameManager manager = InProcess.Asleep<GameManager>();
+        manager.audioSource = manager.gameObject.AddComponent<AudioSource>();
+        manager.audioSource.Play();
+        AudioSourceManager audio = new AudioSourceManager(manager);
+        audio.OnPlayClip(ResPath.clip_penhuoqiang, 80, true);
+        audio.OnPlayClip(ResPath.clip_gold_get, 80, false);
+        InProcess.Frames(50);
+        audio.OnPlayClip(ResPath.clip_penhuoqiang, 80, true);
+        audio.OnDeleteClip();
+        Engine.Frame();
+        Assert.DoesNotContain(GameObject.FindGameObjectsWithTag("Untagged"), g => g.GetComponent<AudioSource>()?.loop == true);
+    }
+
     // The leaper warns for a second, then leaps 8 forward and 1 up, and gravity brings it down.
     [Fact]
     public void LeaperWarnsThenLeaps()

@@ -40,8 +40,11 @@ public class BattleTests
     [Fact]
     public void DraggingOnTheArenaSteersTheTop()
     {
-        PlayerRun run = PlayerRun.Start("wait 1; press 500 500; release; wait 1; press 500 500; move 600 500; wait 1; release; show");
+        PlayerRun run = PlayerRun.Start("wait 1; press 500 500; release; wait 1; press 500 500; move 600 500; wait 1; release; show; "
+            + "press 500 500; move 500 510; wait 2; release; show");
         Assert.Contains("[arena] top at (5.00, 0.00, 0.00)", run.Shown());
+        // Away from the middle, the top faces the way it is dragged.
+        Assert.Contains(" facing (0.00, 0.00, 1.00)", run.Shown(1));
     }
 
     [Fact]

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Numerics;
 using Xunit;
 
@@ -26,10 +27,27 @@ public class MathChangeTests
     [InlineData("20", 20L)]
     [InlineData("5K", 5000L)]
     [InlineData("30.3M", 30300000L)]
+    [InlineData("8.1K", 8100L)]
     [InlineData("2B", 2000000000L)]
     [InlineData("1.5AA", 1500000000000L)]
     public void LabelParsesBackToItsNumber(string label, long number)
     {
         Assert.Equal(new BigInteger(number), label.GetChangeNumber());
+    }
+
+    // A device whose locale writes decimals with a comma reads the labels the same.
+    [Fact]
+    public void DecimalLabelIgnoresTheLocale()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Assert.Equal(new BigInteger(30300000), "30.3M".GetChangeNumber());
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 }

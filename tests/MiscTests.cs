@@ -24,12 +24,16 @@ public class MiscTests
     public void RingCubesFaceTheGround()
     {
         GameObject ground = new GameObject("Ground");
+        ground.transform.position = new Vector3(2, 1, 5);
         ground.AddComponent<CreateYuan>().CreateCubeAngle30();
         Assert.Equal(120, ground.transform.childCount);
         for (int i = 0; i < 120; i++)
         {
             Transform cube = ground.transform.GetChild(i);
             Assert.True(Vector3.Distance(new Vector3(1.3f, 3, 1), cube.lossyScale) < 1e-4f);
+            // Around the ground, at its height.
+            Assert.Equal(1, cube.position.y, 4);
+            Assert.Equal(24, Flat(cube.position - ground.transform.position), 3);
             Vector3 toGround = (ground.transform.position - cube.position).normalized;
             Assert.True(Vector3.Distance(toGround, cube.forward) < 1e-4f, "cube " + i + " looks away");
         }
