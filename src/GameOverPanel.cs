@@ -46,8 +46,7 @@ public class GameOverPanel : BasePanel
         txt_jiacheng = contentPane.GetChild("txt_jiacheng").asTextField;
         txt_xijin = contentPane.GetChild("txt_xijin").asTextField;
         txt_total = contentPane.GetChild("txt_total").asTextField;
-        // Registered once at init but removed in OnBack, so the tripled-reward ad only pays out on
-        // this panel's first showing.
+        // Removed in OnBack; each battle builds a new panel, whose init registers it again.
         Messenger.AddListener(AdsEvents.Ads_gameover_Reward3, OnAdsFinish);
     }
     void OnAdsFinish()
