@@ -10,6 +10,7 @@ using UnityEngine;
 public static class Program
 {
     static GameObject ground;
+    static GObject pressed;
 
     public static void Main()
     {
@@ -31,7 +32,7 @@ public static class Program
             }
             catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
             {
-                Console.WriteLine("usage: wait S | click a/b/3 | press X Y | move X Y | release | key NAME | show | quit");
+                Console.WriteLine("usage: wait S | click a/b/3 | press X Y | press a/b | move X Y | release | key NAME | show | quit");
             }
         }
     }
@@ -93,8 +94,22 @@ public static class Program
                 Run(1);
                 break;
             case "press":
-                Input.mousePosition = new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), 0);
-                Stage.isTouchOnUI = MaskShown();
+                if (words.Length == 2)
+                {
+                    // A press held on a UI object; the release clicks it if it is still shown.
+                    pressed = Lookup(words[1]);
+                    if (pressed == null)
+                    {
+                        Console.WriteLine("nothing to press at " + words[1]);
+                        break;
+                    }
+                    Stage.isTouchOnUI = true;
+                }
+                else
+                {
+                    Input.mousePosition = new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), 0);
+                    Stage.isTouchOnUI = MaskShown();
+                }
                 Input.SetMouseButton(true);
                 Run(1);
                 break;
@@ -105,6 +120,11 @@ public static class Program
             case "release":
                 Input.SetMouseButton(false);
                 Stage.isTouchOnUI = false;
+                if (pressed != null && pressed.onStage)
+                {
+                    pressed.onClick.Call();
+                }
+                pressed = null;
                 Run(1);
                 break;
             case "key":
@@ -143,10 +163,24 @@ public static class Program
     }
 
     /// <summary>
-    /// Presses and releases the object at that path, looked up from the top shown panel down;
-    /// list items are named by index, and a mask stops the search.
+    /// Presses and releases the object at that path.
     /// </summary>
     static void Click(string path)
+    {
+        GObject target = Lookup(path);
+        if (target != null)
+        {
+            target.onClick.Call();
+            return;
+        }
+        Console.WriteLine("nothing to click at " + path);
+    }
+
+    /// <summary>
+    /// The object at that path, looked up from the top shown panel down; list items are named by
+    /// index, and a mask stops the search.
+    /// </summary>
+    static GObject Lookup(string path)
     {
         for (int i = GRoot.inst.numChildren - 1; i >= 0; i--)
         {
@@ -160,12 +194,11 @@ public static class Program
                 GObject target = Find(window.contentPane, path.Split('/'));
                 if (target != null)
                 {
-                    target.onClick.Call();
-                    return;
+                    return target;
                 }
             }
         }
-        Console.WriteLine("nothing to click at " + path);
+        return null;
     }
 
     static GObject Find(GComponent parent, string[] names)

@@ -260,16 +260,17 @@ public class MainPanel : BasePanel
     }
     void OnEnterGame()
     {
-        // Starts the game on a press outside the UI, or after holding for 0.25 seconds;
+        // Starts the game on a press outside the UI, or after holding any press on the menu, its
+        // UI too, for 0.25 seconds; a press over a mask (the shop open) does not count.
         // isEnterGame stops repeated calls until release.
         if(Input.GetMouseButton(0)&& !isEnterGame)
         {
             if (!isCahangAn && !Stage.isTouchOnUI)
             {
-                isCahangAn = true;
                 isEnterGame = true;
                 GameManager.Instance.currentUiManager.GameUIManager();
             }
+            isCahangAn = _uiManager.PanelMasks.Count == 0;
             if (isCahangAn)
             {
                 _clickTime += Time.deltaTime;

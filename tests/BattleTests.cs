@@ -23,6 +23,14 @@ public class BattleTests
     }
 
     [Fact]
+    public void HoldingAPressOnTheMenusUIStartsTheBattleAfterAQuarterSecond()
+    {
+        PlayerRun run = PlayerRun.Start("wait 1; press btn_start; wait 0.1; show; wait 0.2; show");
+        Assert.Contains("[MainPanel]", run.Shown(0));
+        Assert.Contains("[GameFirePanel]", run.Shown(1));
+    }
+
+    [Fact]
     public void SplittingSoldiersAndLeapersComeDownWithinReachAndTheBattleIsWon()
     {
         string commands = "wait 1; click com_skill/btn_attack; press 500 500; release";
