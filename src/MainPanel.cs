@@ -293,8 +293,8 @@ public class MainPanel : BasePanel
         if (btn_upgrade != null)
         {
 
-            // Combined count of gold and ad upgrades is the row in cfg_AttackUp; the next row must
-            // exist.
+            // Combined count of gold and ad upgrades is the row in cfg_AttackUp; at the last row no
+            // further upgrade is offered.
             int _gold_number = PlayerPrefs.GetInt(DataCounts.Player_Up_ads_number) + PlayerPrefs.GetInt(DataCounts.Player_Up_gold_number);
 
             txt_attack.text = "攻击力：    " + DataManager.cfg_AttackUp[_gold_number].Attack;
@@ -310,7 +310,12 @@ public class MainPanel : BasePanel
             }
             Debug.Log("<color=red>攻击力====</color>" + GameManager.Instance.play_attack);
             // Every fifth upgrade needs an ad, e.g. a count of 4 or 9 shows the ad button.
-            if ((_gold_number + 1) % 5 == 0)
+            if (!DataManager.cfg_AttackUp.ContainsKey(_gold_number + 1))
+            {
+                btn_ads.visible = false;
+                btn_upgrade.visible = false;
+            }
+            else if ((_gold_number + 1) % 5 == 0)
             {
                 btn_ads.visible = true;
                 btn_upgrade.visible = false;
