@@ -221,10 +221,26 @@ public class SingleEnemy : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs on every disable, not only on death, so every exit is counted as a kill and pays gold.
+    /// Set when the application quits, so that the teardown that follows drops, splits and counts
+    /// nothing.
+    /// </summary>
+    private static bool isQuitting;
+
+    private void OnApplicationQuit()
+    {
+        isQuitting = true;
+    }
+
+    /// <summary>
+    /// Runs on every disable but the quit's, not only on death, so every other exit is counted as a
+    /// kill and pays gold.
     /// </summary>
     private void OnDisable()
     {
+        if (isQuitting)
+        {
+            return;
+        }
         if (_warn)
         {
             Destroy(_warn);
